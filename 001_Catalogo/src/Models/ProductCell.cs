@@ -1,3 +1,4 @@
+using Catalogo.Data;
 using FFImageLoading.Forms;
 using System;
 using Xamarin.Forms;

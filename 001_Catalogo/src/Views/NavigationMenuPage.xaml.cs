@@ -5,6 +5,7 @@ using Catalogo.Data;
 using Catalogo.Models;
 using Catalogo.Resx;
 using Syncfusion.ListView.XForms;
+using Menu = Catalogo.Models.Menu;
 using Xamarin.Forms;
 
 namespace Catalogo.Views

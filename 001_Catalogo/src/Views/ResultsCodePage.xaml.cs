@@ -185,7 +185,7 @@ namespace Catalogo.Views
         {
             RestAPI api = new RestAPI();
             // Uppercasing again has no effect on a code that is already uppercase.
-            List<Producto> lstProductos = await api.ConsultaProductoCodigo(codigo.ToUpper(), lang);
+            List<Producto> lstProductos = (List<Producto>)await api.ConsultaProductoCodigo(codigo.ToUpper(), lang);
             return lstProductos;
         }
     }

@@ -27,7 +27,7 @@ namespace Catalogo.Views
         private ObservableCollection<Producto> ocProductos { get; set; }
         private readonly string lang = Resx.AppResources.GenLang;
 
-        public ResultsPage (string pMarca, int pIdVehiculo, string pVehiculo, int pIdModelo, int pIdFamilia , string pCodigo)
+        public ResultsPage (string pMarca, int pIdVehiculo, string pVehiculo, int pIdModelo, int pIdFamilia , string pCodigo = null)
 		{
             Title = Resx.AppResources.ResultadoBusquedaTitulo;
             BackgroundColor = Color.White;

@@ -1,6 +1,7 @@
 using Catalogo.Data;
 using Catalogo.Models;
 using Syncfusion.XForms.ComboBox;
+using SelectionChangedEventArgs = Syncfusion.XForms.ComboBox.SelectionChangedEventArgs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
