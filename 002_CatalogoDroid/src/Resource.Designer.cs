@@ -8,6 +8,16 @@ namespace Catalogo.Droid {
         static Resource() {
             Android.Runtime.ResourceIdManager.UpdateIdValues();
         }
+        
+        public partial class Style {
+            
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Style() {
+            }
+        }
     }
 }
 
