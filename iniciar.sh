@@ -3,7 +3,7 @@
 # servicio del catálogo en 127.0.0.1; al salir de la app se detiene el servicio.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build Catalogo.slnx -nologo -v q >&2
+dotnet build Catalogo.slnx -nologo -v q -clp:"NoSummary;ErrorsOnly" >&2
 bin=bin/Debug/net10.0
 puerto=${CATALOGO_PUERTO:-5080}
 dotnet stubs/CatalogoServicio/$bin/CatalogoServicio.dll --urls "http://127.0.0.1:$puerto" >/dev/null &

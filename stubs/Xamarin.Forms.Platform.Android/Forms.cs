@@ -74,7 +74,7 @@ namespace Xamarin.Forms
                 using (var client = new HttpClient())
                     return new MemoryStream(await client.GetByteArrayAsync(uri));
             }
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new AlmacenLocal();
             public void OpenUriAction(Uri uri) { }
             public void QuitApplication() { }
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
@@ -91,6 +91,22 @@ namespace Xamarin.Forms
                 _timer = new Timer(_ => _servicios.BeginInvokeOnMainThread(() => SendSignals()), null, 16, 16);
 
             protected override void DisableTimer() => _timer?.Dispose();
+        }
+
+        /// <summary>The application's store (the image cache), in a folder of the temp directory.</summary>
+        sealed class AlmacenLocal : IIsolatedStorageFile
+        {
+            static readonly string Raiz = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "catalogo-almacen")).FullName;
+
+            static string Ruta(string ruta) => Path.Combine(Raiz, ruta);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Ruta(path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Ruta(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Ruta(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Ruta(path))));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(Ruta(path), mode, access, share));
         }
 
         sealed class InfoHeadless : DeviceInfo
