@@ -21,6 +21,8 @@ namespace Catalogo.Tests
                 UseShellExecute = false,
             };
             inicio.Environment["CATALOGO_REST_URL"] = restUrl;
+            inicio.Environment["CATALOGO_SMTP_HOST"] = "localhost";
+            inicio.Environment["SSL_CERT_FILE"] = Correo.Certificado;
             using var proceso = Process.Start(inicio);
             foreach (var comando in comandos)
                 proceso.StandardInput.WriteLine(comando);

@@ -25,7 +25,7 @@ namespace Catalogo.Tests
         {
             int puerto = PuertoLibre();
             RestUrl = $"http://127.0.0.1:{puerto}/api";
-            _catalogo = Inicia("CatalogoServicio.dll", $"--urls http://127.0.0.1:{puerto}" + (clave != null ? " --Clave=" + clave : ""));
+            _catalogo = Inicia("CatalogoServicio.dll", $"--urls http://127.0.0.1:{puerto} --Logging:LogLevel:Default=Warning" + (clave != null ? " --Clave=" + clave : ""));
             EsperaPuerto(puerto);
         }
 
@@ -33,11 +33,11 @@ namespace Catalogo.Tests
 
         public string Ejecuta(params string[] comandos) => Aplicacion.Ejecuta(RestUrl, comandos);
 
-        static Process Inicia(string dll, string argumentos) =>
+        internal static Process Inicia(string dll, string argumentos, bool redirige = false) =>
             Process.Start(new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, dll) + " " + argumentos)
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true,
+                RedirectStandardOutput = redirige,
             });
 
         static int PuertoLibre()
@@ -49,7 +49,7 @@ namespace Catalogo.Tests
             return puerto;
         }
 
-        static void EsperaPuerto(int puerto)
+        internal static void EsperaPuerto(int puerto)
         {
             for (int i = 0; i < 200; i++)
             {

@@ -5,7 +5,7 @@ namespace Catalogo.Data
     /// <summary>
     /// Addresses and credentials of the catalogue web service. Every address is built from one
     /// base address, read once from the CATALOGO_REST_URL environment variable so that a run can
-    /// point the app at another service.
+    /// point the app at another service; the SMTP host is read the same way (CATALOGO_SMTP_HOST).
     /// </summary>
     public static class Constantes
     {
@@ -37,6 +37,10 @@ namespace Catalogo.Data
         public static readonly string RestProductoCodigoEn = RestURL + "/en/producto/aplicaciones";
         public static readonly string RestCodigoEquivalencia = RestURL + "/codigos";
         public static readonly string RestCodigoEquivalenciaEn = RestURL + "/en/codigos";
+        #endregion
+
+        #region Correo
+        public static readonly string SmtpHost = Environment.GetEnvironmentVariable("CATALOGO_SMTP_HOST") ?? "mail.notificaciones.example";
         #endregion
 
         #region Fotos

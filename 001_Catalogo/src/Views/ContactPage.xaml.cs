@@ -311,7 +311,7 @@ namespace Catalogo.Views
             try
             {
                 MailMessage mail = new MailMessage();
-                SmtpClient SmtpServer = new SmtpClient("mail.notificaciones.example");
+                SmtpClient SmtpServer = new SmtpClient(Constantes.SmtpHost);
 
                 mail.From = new MailAddress("avisos@notificaciones.example");
                 // MailAddressCollection.Add throws on an empty or malformed address. That lands in
@@ -321,7 +321,7 @@ namespace Catalogo.Views
                 mail.Body = body;
 
                 SmtpServer.Port = 25;
-                SmtpServer.Host = "mail.notificaciones.example";
+                SmtpServer.Host = Constantes.SmtpHost;
                 // With EnableSsl, SmtpClient opens a plain connection on port 25 and upgrades it
                 // with STARTTLS.
                 SmtpServer.EnableSsl = true;
