@@ -58,7 +58,10 @@ namespace Dispositivo
                     entrada.Toque();
                     break;
                 case "type" when entrada.Vista is InputView campo:
-                    campo.Text = texto;
+                    // As the keyboard does: one key at a time, the field takes each longer prefix.
+                    if (texto.Length == 0) campo.Text = "";
+                    for (int i = 1; i <= texto.Length; i++)
+                        campo.Text = texto.Substring(0, i);
                     break;
                 case "pick" when entrada.Vista is SfComboBox combo:
                     combo.SelectedItem = combo.DataSource?.Cast<object>().FirstOrDefault(x => Muestra(combo, x) == texto);

@@ -1,6 +1,6 @@
 // Stand-in for the parts of Mono.Android (the Android device's API) that the head calls: the
 // activity with its OnCreate, the Activity attribute, Bundle and the resource id manager. There
-// is no device here; the launcher in stubs/Launcher plays it.
+// is no device here; stubs/Dispositivo plays it.
 using System;
 
 namespace Android.OS

@@ -50,10 +50,11 @@ namespace Catalogo.Tests
             int marca = _correo.Marca();
 
             string salida = _servicios.Ejecuta("tap 7", "tap 11", "pick 2 Ventas", "type 4 Juan", "tap 11",
-                "type 6 Monterrey", "type 8 juan@correo.example", "tap 11");
+                "type 6 San Pedro Garza García Nuevo León MX", "type 8 juan@correo.example", "tap 11");
 
             Assert.Contains("> tap 11\n** Contacto: Destino incorrecto [Ok]\n", salida);
             Assert.Contains("> tap 11\n** Contacto: Ciudad incorrecta [Ok]\n", salida);
+            Assert.Contains("  6 entry: Ciudad: = \"San Pedro Garza García Nuevo L\"", salida);
             Assert.Contains("> tap 11\n** Contacto: Comentarios requeridos [Ok]\n", salida);
             Assert.Contains("  4 entry: Nombre: = \"Juan\"", salida);
             Assert.DoesNotContain("correo: de", _correo.Desde(marca));
