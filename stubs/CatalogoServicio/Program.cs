@@ -1,6 +1,6 @@
 // Stand-in for the catalogue web service that RestAPI reads (HTTP, Basic auth, JSON): answers
-// every address that Constantes builds, Spanish ("/api/...") and English ("/api/en/...") alike,
-// computing each answer from the path's values over catalogo.json. Credentials come from the
+// the addresses of Constantes that the pages reach, Spanish ("/api/...") and English
+// ("/api/en/...") alike, computing each answer from the path's values over catalogo.json. Credentials come from the
 // settings Usuario and Clave (by default the same as Constantes'); any other gets 401.
 using System.Text;
 using System.Text.Json;
@@ -32,9 +32,8 @@ foreach (var raiz in new[] { "/api", "/api/en" })
     api.MapGet("/marcas", () => Results.Json(datos.Marcas, json));
     api.MapGet("/vehiculos/marca/{idMarca:int}", (int idMarca) =>
         Results.Json(datos.Vehiculos.Where(v => v.IdMarca == idMarca).Select(v => new { v.IdVehiculo, v.Descripcion }), json));
-    api.MapGet("/vehiculos/todos", () => Results.Json(datos.Vehiculos.Select(datos.ConMarca), json));
-    api.MapGet("/vehiculos/nombre/{texto}", (string texto) =>
-        Results.Json(datos.Vehiculos.Where(v => v.Descripcion.Contains(texto, StringComparison.OrdinalIgnoreCase)).Select(datos.ConMarca), json));
+    api.MapGet("/vehiculos/todos", () => Results.Json(datos.Vehiculos.Select(v =>
+        new { v.IdVehiculo, v.Descripcion, Marca = datos.Marcas.First(m => m.IdMarca == v.IdMarca).Descripcion }), json));
     api.MapGet("/modelos/{idVehiculo:int}", (int idVehiculo) =>
         Results.Json(datos.Vehiculos.Where(v => v.IdVehiculo == idVehiculo).SelectMany(v => v.Modelos).Order()
             .Select(a => new { IdModelo = a, Descripcion = a.ToString() }), json));
@@ -45,9 +44,8 @@ foreach (var raiz in new[] { "/api", "/api/en" })
     api.MapGet("/productos/familia/{idVehiculo:int}/{anio:int}/{idFamilia:int}", (int idVehiculo, int anio, int idFamilia) =>
         Results.Json(datos.Aplicaciones(idVehiculo, anio).Where(p => p.Producto.IdFamilia == idFamilia).Select(datos.Fila), json));
     api.MapGet("/producto/aplicaciones/{codigo}", (string codigo) =>
-        Results.Json(datos.AplicacionesDe(p => p.Codigo.Equals(codigo, StringComparison.OrdinalIgnoreCase)), json));
-    api.MapGet("/productos/codigo/{codigo}", (string codigo) =>
-        Results.Json(datos.AplicacionesDe(p => p.Codigo.Contains(codigo, StringComparison.OrdinalIgnoreCase)), json));
+        Results.Json(datos.Productos.Where(p => p.Codigo.Equals(codigo, StringComparison.OrdinalIgnoreCase))
+            .SelectMany(p => p.Aplicaciones.Select(a => datos.Fila((p, a)))), json));
     api.MapGet("/codigos/{texto}/{equivalencias:int}", (string texto, int equivalencias) =>
         Results.Json(datos.Productos
             .Where(p => p.Codigo.Contains(texto, StringComparison.OrdinalIgnoreCase)
@@ -69,20 +67,12 @@ record Catalogo(Marca[] Marcas, Vehiculo[] Vehiculos, Familia[] Familias, Produc
 {
     public string Familia(int idFamilia) => Familias.First(f => f.IdFamilia == idFamilia).Descripcion;
 
-    public object ConMarca(Vehiculo v) =>
-        new { v.IdVehiculo, v.Descripcion, Marca = Marcas.First(m => m.IdMarca == v.IdMarca).Descripcion };
-
     /// <summary>The applications of every product that fit a vehicle in a model year.</summary>
     public IEnumerable<(Producto Producto, Aplicacion Aplicacion)> Aplicaciones(int idVehiculo, int anio) =>
         from p in Productos
         from a in p.Aplicaciones
         where a.IdVehiculo == idVehiculo && a.ModIni <= anio && anio <= a.ModFin
         select (p, a);
-
-    public IEnumerable<object> AplicacionesDe(Func<Producto, bool> filtro) =>
-        from p in Productos.Where(filtro)
-        from a in p.Aplicaciones
-        select Fila((p, a));
 
     /// <summary>One row of the Producto model: the product with one of its applications.</summary>
     public object Fila((Producto Producto, Aplicacion Aplicacion) fila)
