@@ -1,7 +1,8 @@
 // Stand-in for FormsAppCompatActivity of the Xamarin.Forms Android platform, headless: does for
 // the application's pages what a renderer would, with no native views. Pages are marked
 // platform-enabled, Appearing/Disappearing are sent on start, push and pop, and each alert is
-// shown as text on standard output (title, message, button) and dismissed at once.
+// shown as text on standard output (title, message, button) and dismissed at once; an alert asked
+// for off the main thread throws, as on Android.
 using System;
 using Xamarin.Forms.Internals;
 
@@ -15,7 +16,13 @@ namespace Xamarin.Forms.Platform.Android
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(Suscriptor, "Xamarin.SendAlert");
             MessagingCenter.Subscribe<Page, AlertArguments>(Suscriptor, "Xamarin.SendAlert",
-                (pagina, alerta) => Device.BeginInvokeOnMainThread(() => MuestraAlerta(alerta)));
+                (pagina, alerta) =>
+                {
+                    // As on Android, a dialog can only be created on the main thread.
+                    if (Device.IsInvokeRequired)
+                        throw new InvalidOperationException("Can't create handler inside thread that has not called Looper.prepare()");
+                    Device.BeginInvokeOnMainThread(() => MuestraAlerta(alerta));
+                });
 
             var principal = application.MainPage;
             if (principal is NavigationPage navegacion)

@@ -12,7 +12,9 @@ namespace Catalogo.Tests
     /// </summary>
     static class Aplicacion
     {
-        public static string Ejecuta(string restUrl, params string[] comandos)
+        public static string Ejecuta(string restUrl, params string[] comandos) => EjecutaConCorreo(restUrl, "localhost", comandos);
+
+        public static string EjecutaConCorreo(string restUrl, string smtpHost, params string[] comandos)
         {
             var inicio = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Dispositivo.dll"))
             {
@@ -21,16 +23,21 @@ namespace Catalogo.Tests
                 UseShellExecute = false,
             };
             inicio.Environment["CATALOGO_REST_URL"] = restUrl;
-            inicio.Environment["CATALOGO_SMTP_HOST"] = "localhost";
+            inicio.Environment["CATALOGO_SMTP_HOST"] = smtpHost;
             inicio.Environment["SSL_CERT_FILE"] = Correo.Certificado;
             using var proceso = Process.Start(inicio);
             foreach (var comando in comandos)
                 proceso.StandardInput.WriteLine(comando);
             proceso.StandardInput.Close();
-            string salida = proceso.StandardOutput.ReadToEnd();
-            proceso.WaitForExit();
+            var salida = proceso.StandardOutput.ReadToEndAsync();
+            // A hung app (a deadlocked main thread) fails the test instead of stopping the run.
+            if (!proceso.WaitForExit(120_000))
+            {
+                proceso.Kill(true);
+                Assert.Fail("la app no terminó:\n" + salida.Result);
+            }
             Assert.Equal(0, proceso.ExitCode);
-            return salida;
+            return salida.Result;
         }
     }
 }

@@ -45,6 +45,17 @@ namespace Catalogo.Tests
         }
 
         [Fact]
+        public void CorreoQueNoSaleDaSusAlertasSinDetenerLaApp()
+        {
+            // Nada escucha SMTP en 127.0.0.2, así que el envío falla.
+            string salida = Aplicacion.EjecutaConCorreo(_servicios.RestUrl, "127.0.0.2", "tap 7", "pick 2 Ventas", "type 4 Juan",
+                "type 6 Monterrey", "type 8 juan@correo.example", "type 10 hola", "tap 11");
+
+            Assert.Contains("> tap 11\n** Failed: Failure sending mail. [OK]\n"
+                + "** Contacto: Hubo una falla al enviar el mensaje intente nuevamente. [Ok]\n", salida);
+        }
+
+        [Fact]
         public void CampoFaltanteDaSuAlertaYNoEnvia()
         {
             int marca = _correo.Marca();

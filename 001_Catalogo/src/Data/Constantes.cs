@@ -5,7 +5,8 @@ namespace Catalogo.Data
     /// <summary>
     /// Addresses and credentials of the catalogue web service. Every address is built from one
     /// base address, read once from the CATALOGO_REST_URL environment variable so that a run can
-    /// point the app at another service; the SMTP host is read the same way (CATALOGO_SMTP_HOST).
+    /// point the app at another service; the SMTP host and password are read the same way
+    /// (CATALOGO_SMTP_HOST, CATALOGO_SMTP_CLAVE).
     /// </summary>
     public static class Constantes
     {
@@ -41,6 +42,7 @@ namespace Catalogo.Data
 
         #region Correo
         public static readonly string SmtpHost = Environment.GetEnvironmentVariable("CATALOGO_SMTP_HOST") ?? "mail.notificaciones.example";
+        public static readonly string SmtpClave = Environment.GetEnvironmentVariable("CATALOGO_SMTP_CLAVE") ?? "YOUR_SMTP_PASSWORD";
         #endregion
 
         #region Fotos

@@ -36,7 +36,8 @@ namespace Catalogo.Views
             #endregion
 
             //Obtenemos los datos del webservice
-            List<Configuracion> config = consultaConfiguracion(1).Result;
+            // Task.Run lets the query resume off this thread; a failed query leaves the list empty.
+            List<Configuracion> config = Task.Run(() => consultaConfiguracion(1)).Result ?? new List<Configuracion>();
             // Find returns the first match or null, so each of the three entries may be null.
             // Contains also matches longer keys, so a key such as CAT_CONTACTO10 would satisfy the
             // first search.
@@ -75,8 +76,8 @@ namespace Catalogo.Views
             else
             {
                 if (cont1 != null) cboDepto.Items.Add(cont1.Valor2);
-                if (cont2 != null) cboDepto.Items.Add(cont2.Valor1);
-                if (cont3 != null) cboDepto.Items.Add(cont3.Valor1);
+                if (cont2 != null) cboDepto.Items.Add(cont2.Valor2);
+                if (cont3 != null) cboDepto.Items.Add(cont3.Valor2);
             }
 
             gridDatos.Children.Add(cboDepto, 1, 0);
@@ -260,12 +261,13 @@ namespace Catalogo.Views
                     await DisplayAlert(AppResources.ContactoTitle, AppResources.ContactoAlertFallaCorreo, "Ok");
                 }
 
+                // After a failed send the fields keep what was typed, so it can be sent again.
+                if (!emailSent) return;
+
                 //Dejamos por default el cboDepto
                 cboDepto.SelectedIndex = -1;
                 //Limpiamos los campos
                 txtNombre.Text = string.Empty;
-                // Fields are cleared after success and after failure alike, so a failed message
-                // has to be retyped.
                 txtCiudad.Text = string.Empty;
                 txtCorreo.Text = string.Empty;
                 txtComentarios.Text = string.Empty;
@@ -326,19 +328,20 @@ namespace Catalogo.Views
                 // with STARTTLS.
                 SmtpServer.EnableSsl = true;
                 SmtpServer.UseDefaultCredentials = false;
-                SmtpServer.Credentials = new NetworkCredential("avisos@notificaciones.example", "YOUR_SMTP_PASSWORD");
+                SmtpServer.Credentials = new NetworkCredential("avisos@notificaciones.example", Constantes.SmtpClave);
                 SmtpServer.Send(mail);
                 return true;
             }
             catch (System.Exception ex)
             {
-                await DisplayAlert("Failed", ex.Message, "OK");
+                // SendMail runs on a worker thread, and alerts may only be shown from the main one.
+                await Device.InvokeOnMainThreadAsync(() => DisplayAlert("Failed", ex.Message, "OK"));
                 return false;
             }
         }
 
         /// <summary>
-        /// The constructor calls Find on this result, so a null list would throw there.
+        /// Null when the query fails; the constructor then uses an empty list.
         /// </summary>
         private async Task<List<Models.Configuracion>> consultaConfiguracion(int idAplicacion)
         {
