@@ -30,6 +30,15 @@ namespace Catalogo.Tests
         }
 
         [Fact]
+        public void PorVehiculoElMismoVehiculoSeEligeOtraVezTrasEscribir()
+        {
+            string salida = _servicios.Ejecuta("tap 2", "type 1 ci", "tap 2", "type 1 civ", "tap 2");
+
+            Assert.EndsWith("= \"civ\"\n  2 row: CIVIC | HONDA\n  3 label: Seleccione el Vehiculo:\n  4 combo: Vehiculo: {2001 | 2003 | 2004 | 2006}\n"
+                + "  5 label: Seleccione la Familia:\n  6 combo: Familia: {}\n", salida);
+        }
+
+        [Fact]
         public void PorMarcaRellenaLosAniosYLimpiaLoDeAbajo()
         {
             string salida = _servicios.Ejecuta("tap 3", "pick 2 HONDA", "pick 4 CIVIC", "pick 6 2005", "pick 8 Todas", "back", "pick 2 FORD");
@@ -39,6 +48,15 @@ namespace Catalogo.Tests
             Assert.Contains("  8 combo: Familia: {Todas | AMORTIGUADORES | BALATAS}", salida);
             Assert.Contains("  1 header: HONDA / CIVIC / 2005", salida);
             Assert.EndsWith("  4 combo: Vehiculo: {FIESTA | FOCUS | RANGER}\n  5 label: Seleccione el Modelo:\n  6 combo: Modelo: {}\n"
+                + "  7 label: Seleccione la Familia:\n  8 combo: Familia: {}\n", salida);
+        }
+
+        [Fact]
+        public void PorMarcaVehiculoSinAniosDejaElModeloVacio()
+        {
+            string salida = _servicios.Ejecuta("tap 3", "pick 2 NISSAN", "pick 4 MARCH");
+
+            Assert.EndsWith("  4 combo: MARCH {TSURU | SENTRA | TIIDA | MARCH}\n  5 label: Seleccione el Modelo:\n  6 combo: Modelo: {}\n"
                 + "  7 label: Seleccione la Familia:\n  8 combo: Familia: {}\n", salida);
         }
 
@@ -85,6 +103,15 @@ namespace Catalogo.Tests
                 + "  5 row: NISSAN TIIDA | 2011-2013\n"
                 + "  6 footer: Total: 2 Aplicaciones\n", salida);
             Assert.Contains("> tap 1\n== Zoom : BA-3315 ==", salida);
+        }
+
+        [Fact]
+        public void ResultadosPorCodigoSinAplicacionesMuestranSoloElCodigo()
+        {
+            string salida = _servicios.Ejecuta("tap 4", "type 1 fa-7710", "tap 2", "tap 5");
+
+            Assert.EndsWith("> tap 5\n== Resultado de Busqueda ==\n  1 image: https://catalogo.blob.example/fotos/FA-7710.jpg\n"
+                + "  2 header: FA-7710\n  3 footer: Total: 0 Aplicaciones\n", salida);
         }
 
         [Fact]

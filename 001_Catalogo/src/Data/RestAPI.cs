@@ -74,9 +74,7 @@ namespace Catalogo.Data {
                 var request = new HttpRequestMessage();
 
                 request.RequestUri = new Uri(Constantes.RestModelo + "/" + idVehiculo.ToString());
-                // Blocks on the send with .Result instead of awaiting it, so the calling thread
-                // waits for up to the 30 second timeout.
-                var response = client.SendAsync(request).Result;
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -142,7 +140,7 @@ namespace Catalogo.Data {
                     uriRest = Constantes.RestVehiculoNombreEn;
 
                 var request = new HttpRequestMessage();
-                request.RequestUri = new Uri(uriRest + "/" + text );
+                request.RequestUri = new Uri(uriRest + "/" + Uri.EscapeDataString(text));
                 var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
@@ -214,7 +212,7 @@ namespace Catalogo.Data {
 
                     var request = new HttpRequestMessage();
                     request.RequestUri = new Uri(uriRest +  "/" + codigo.ToString()+  "/" +  modelo.ToString());
-                    var response = client.SendAsync(request).Result;
+                    var response = await client.SendAsync(request);
                     if (response.IsSuccessStatusCode)
                     {
                         var content = await response.Content.ReadAsStringAsync();
@@ -248,7 +246,7 @@ namespace Catalogo.Data {
                     // Path becomes code/model/family, for example ".../12/3/45" for code 12, model
                     // 3, family 45.
                     request.RequestUri = new Uri( uriRest + "/" + codigo.ToString() + "/" + modelo.ToString()  + "/" + idFamilia.ToString() );
-                    var response = client.SendAsync(request).Result;
+                    var response = await client.SendAsync(request);
                     if (response.IsSuccessStatusCode)
                     {
                         var content = await response.Content.ReadAsStringAsync();
@@ -282,8 +280,8 @@ namespace Catalogo.Data {
 
                 var request = new HttpRequestMessage();
 
-                request.RequestUri = new Uri(uriRest + "/" + codigo);
-                var response = client.SendAsync(request).Result;
+                request.RequestUri = new Uri(uriRest + "/" + Uri.EscapeDataString(codigo));
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -318,8 +316,8 @@ namespace Catalogo.Data {
 
                 var request = new HttpRequestMessage();
 
-                request.RequestUri = new Uri(uriRest + "/" + codigo);
-                var response = client.SendAsync(request).Result;
+                request.RequestUri = new Uri(uriRest + "/" + Uri.EscapeDataString(codigo));
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -359,8 +357,8 @@ namespace Catalogo.Data {
 
 
                 var request = new HttpRequestMessage();
-                request.RequestUri = new Uri(uriRest + "/" + text + "/" + complete.ToString());
-                var response = client.SendAsync(request).Result;
+                request.RequestUri = new Uri(uriRest + "/" + Uri.EscapeDataString(text) + "/" + complete.ToString());
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -396,7 +394,7 @@ namespace Catalogo.Data {
                 var request = new HttpRequestMessage();
 
                 request.RequestUri = new Uri(uriRest + "/" + idMarca.ToString());
-                var response = client.SendAsync(request).Result;
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -432,7 +430,7 @@ namespace Catalogo.Data {
                 var request = new HttpRequestMessage();
 
                 request.RequestUri = new Uri(uriRest);
-                var response = client.SendAsync(request).Result;
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -469,7 +467,7 @@ namespace Catalogo.Data {
                 var request = new HttpRequestMessage();
 
                 request.RequestUri = new Uri(uriRest + "/" + codigo.ToString() + "/" + modelo.ToString());
-                var response = client.SendAsync(request).Result;
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -497,7 +495,7 @@ namespace Catalogo.Data {
                 var request = new HttpRequestMessage();
 
                 request.RequestUri = new Uri(Constantes.RestConfiguracion + "/" + idAplicacion.ToString());
-                var response = client.SendAsync(request).Result;
+                var response = await client.SendAsync(request);
 
                 if (response.IsSuccessStatusCode)
                 {

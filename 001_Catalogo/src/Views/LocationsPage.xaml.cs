@@ -35,7 +35,7 @@ namespace Catalogo.Views
 
             // The cast requires GetUbicaciones to return a List. Any other collection type throws
             // InvalidCastException.
-            this.reporte = (List<Ubicaciones>)reporte;
+            this.reporte = (List<Ubicaciones>)reporte ?? new List<Ubicaciones>();
             #region Processes
             this.Title = Resx.AppResources.UbicacionesTitle;
 
@@ -87,6 +87,8 @@ namespace Catalogo.Views
 
                 // PushAsync requires this page to be hosted in a NavigationPage.
                 Navigation.PushAsync(new AddressPage(item.IdUbicacion, item.Grupo, item.Sucursal, item.Direccion));
+                // Clearing the selection lets the same location be opened again.
+                _listView.SelectedItem = null;
             };
 
             StackLayout stackLayout = new StackLayout();

@@ -28,7 +28,8 @@ namespace Catalogo.Views
             BackgroundColor = Color.White;
 
             // Configuración de aplicación
-            List<Configuracion> config = consultaConfiguracion(1).Result;
+            // Task.Run lets the query resume off this thread, so blocking on it here cannot deadlock.
+            List<Configuracion> config = Task.Run(() => consultaConfiguracion(1)).Result;
 
 
             // SfListView para consultas

@@ -22,8 +22,8 @@ namespace Catalogo.Views
         private readonly string lang = AppResources.GenLang;
 
         /// <summary>
-        /// pCodigo must be non-null because ToUpper is called on it. The first result must exist,
-        /// since [0] throws on an empty list.
+        /// pCodigo must be non-null because ToUpper is called on it. With no result, the page
+        /// shows the code alone and no applications.
         /// </summary>
         public ResultsCodePage(string pCodigo)
         {
@@ -34,10 +34,11 @@ namespace Catalogo.Views
 
             BackgroundColor = Color.White;
 
-            Task<List<Producto>> taskProducto = consultaProductoCodigo(pCodigo.ToUpper(), lang);
+            // Task.Run lets the query resume off this thread, so blocking on it here cannot deadlock.
+            Task<List<Producto>> taskProducto = Task.Run(() => consultaProductoCodigo(pCodigo.ToUpper(), lang));
             // The first product supplies the code, position and condition used by the image, the
             // header and the zoom page.
-            _producto = taskProducto.Result[0];
+            _producto = taskProducto.Result?.FirstOrDefault() ?? new Producto { Codigo = pCodigo };
 
             // Imagen de la STOCK CODE
             CachedImage imageStockCode = new CachedImage();
@@ -102,7 +103,7 @@ namespace Catalogo.Views
 
             // The footer counts every application across all families. For example, 3 rows in 2
             // families gives "Total: 3".
-            _productos = consultaProductoCodigo(pCodigo.ToUpper(), lang).Result;
+            _productos = Task.Run(() => consultaProductoCodigo(pCodigo.ToUpper(), lang)).Result ?? new List<Producto>();
 
             // Footer needs a non-null value for FooterTemplate to render, as with Header.
             _listView.Footer = "";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 
 using Xamarin.Forms;
 
@@ -82,7 +83,8 @@ namespace Catalogo.Views
 
             if (pCodigo == null)
             {
-                consultaProductoTodos(_idVehiculo, _idModelo, _idFamilia, lang);
+                // Waited for off this thread, so the products are in before the page appears.
+                Task.Run(() => consultaProductoTodos(_idVehiculo, _idModelo, _idFamilia, lang)).Wait();
             }
             else
             {
@@ -144,11 +146,11 @@ namespace Catalogo.Views
                         
         }
 
-        private async void consultaProductoTodos(int _idVehiculo, int _idModelo, int _idFamilia, string lang)
+        private async Task consultaProductoTodos(int _idVehiculo, int _idModelo, int _idFamilia, string lang)
         {
             RestAPI restAPI = new RestAPI();
             var temp = await restAPI.ConsultaProductoTodos(_idVehiculo, _idModelo, _idFamilia, lang);
-            _productos = (List<Producto>)temp;
+            _productos = (List<Producto>)temp ?? new List<Producto>();
         }
 
         private async void consultaProductoCodigo(string _codigo, string lang)

@@ -158,7 +158,7 @@ namespace Catalogo.Views
             }
         }
 
-        private void Buscar()
+        private async void Buscar()
         {
             _listView.BeginRefresh();
 
@@ -172,7 +172,7 @@ namespace Catalogo.Views
                 // The query is upper-cased, and the switch state decides whether equivalent codes
                 // are included.
                 var parteProducto = consultacodigoEquivalencia(texto.ToUpper(), lang, Equivalencias);
-                List<CodigoEquivalencia> temp = parteProducto.Result;
+                List<CodigoEquivalencia> temp = await parteProducto ?? new List<CodigoEquivalencia>();
 
                 // An empty result becomes a single placeholder row, so the list shows a message
                 // instead of nothing.

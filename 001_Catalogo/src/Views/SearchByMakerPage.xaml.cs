@@ -116,19 +116,18 @@ namespace Catalogo.Views
         /// Fills the vehicle combo for the chosen brand. A value whose text is empty is treated as
         /// a cleared selection and resets every list below the brand.
         /// </summary>
-        private void cboMarca_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private async void cboMarca_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
                 marca = ((Marca)e.Value).Descripcion;
                 
-                // The brand id is taken from the loaded brand list, using the first entry whose
-                // description contains the selected text.
-                var idMarca = _marcas.Find(x => x.Descripcion.Contains(marca));
+                // The brand id is taken from the loaded brand list, using the entry whose
+                // description is the selected text.
+                var idMarca = _marcas.Find(x => x.Descripcion == marca);
                 
-                // .Result blocks the calling thread until the service answers, so the vehicle list
-                // is complete before it is bound.
-                vehiculos = obtieneVehiculos(idMarca.IdMarca, lang).Result;
+                // Awaited, so the vehicle list is complete before it is bound.
+                vehiculos = await obtieneVehiculos(idMarca.IdMarca, lang);
                 // Year and family selections from the previous brand no longer apply, so they are
                 // wiped before the new vehicles are bound.
                 cboVehiculo.Clear();
@@ -153,16 +152,16 @@ namespace Catalogo.Views
             }
         }
 
-        private void cboVehiculo_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private async void cboVehiculo_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
                 var vehiculo = ((Vehiculo)e.Value).Descripcion;
-                oVehiculo = vehiculos.Find(x => x.Descripcion.Contains(vehiculo));
+                oVehiculo = vehiculos.Find(x => x.Descripcion == vehiculo);
                 
                 // Years come from obtieneModelos as a continuous range. Family was picked for the
                 // old vehicle, so it is emptied until a year is chosen again.
-                modelos = obtieneModelos(oVehiculo.IdVehiculo).Result;
+                modelos = await obtieneModelos(oVehiculo.IdVehiculo);
                 cboModelo.Clear();
                 cboFamilia.Clear();
 
@@ -183,7 +182,7 @@ namespace Catalogo.Views
             }
         }
 
-        private void cboModelo_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private async void cboModelo_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
@@ -194,7 +193,7 @@ namespace Catalogo.Views
 
                 // obtieneModelos sets every IdModelo to 0, so the year is read back from the
                 // description text and parsed as an integer.
-                familias = obtieneFamilias(oVehiculo.IdVehiculo, Convert.ToInt32(oModelo.Descripcion), lang).Result;
+                familias = await obtieneFamilias(oVehiculo.IdVehiculo, Convert.ToInt32(oModelo.Descripcion), lang) ?? new List<Familia>();
                 // An extra first entry with IdFamilia 0 stands for all families and is passed on
                 // to ResultsPage as 0.
                 familias.Insert(0, new Familia() { IdFamilia = 0, Descripcion = GenTodas });
@@ -215,7 +214,7 @@ namespace Catalogo.Views
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
                 var familia = ((Familia)e.Value).Descripcion;
-                var IdFamilia = familias.Find(x => x.Descripcion.Contains(familia));
+                var IdFamilia = familias.Find(x => x.Descripcion == familia);
 
                 // ResultsPage receives the brand description, vehicle id and name, the year as a
                 // number, and the family id.
@@ -236,13 +235,13 @@ namespace Catalogo.Views
         }
 
         /// <summary>
-        /// Returns every year from the first to the last year the service reports, filling any
+        /// Returns every year from the lowest to the highest year the service reports, filling any
         /// gaps. For example, 2001, 2003 and 2005 give 2001, 2002, 2003, 2004 and 2005.
         /// </summary>
         async Task<List<Modelo>> obtieneModelos(int idVehiculo)
         {
             var _restAPI = new RestAPI();
-            List<Modelo> lstModelo = (List<Modelo>)await _restAPI.GetModelos(idVehiculo);
+            List<Modelo> lstModelo = (List<Modelo>)await _restAPI.GetModelos(idVehiculo) ?? new List<Modelo>();
             List<Modelo> cModelo = new List<Modelo>();
 
             // Each description must be a year in digits, or Convert.ToInt32 throws.
@@ -254,9 +253,9 @@ namespace Catalogo.Views
                 count++;
             }
 
-            // Expects at least one year, with the lowest first and the highest last. Otherwise the
-            // range is empty or indexing fails.
-            for (int i = moduleList[0]; i <= moduleList[moduleList.Count() - 1]; i++)
+            // With no year the range is empty. The years may come in any order.
+            if (count == 0) return cModelo;
+            for (int i = moduleList.Min(); i <= moduleList.Max(); i++)
             {
                 cModelo.Add(new Modelo { IdModelo = 0, Descripcion = i.ToString() });
             }
@@ -271,13 +270,13 @@ namespace Catalogo.Views
         }
 
 		#region override methods
-		protected override void OnAppearing()
+		protected override async void OnAppearing()
 		{
             base.OnAppearing();            
 
             // The brand list is fetched again on every appearance, including on return from the
             // results page, and rebinds the brand combo.
-            _marcas = consultaMarcas(lang).Result;
+            _marcas = await consultaMarcas(lang);
             _cboMarca.DataSource = _marcas;
             _cboMarca.DisplayMemberPath = "Descripcion";
         }

@@ -123,6 +123,8 @@ namespace Catalogo.Views
 
         private async void _listView_SelectedIndex(object sender, SelectedItemChangedEventArgs e)
         {
+            // ItemSelected also fires with null when the selection is cleared.
+            if (e.SelectedItem == null) return;
             oVehiculo = (VehiculoMarca)e.SelectedItem;
             var restapi = new RestAPI();
             var ret = await restapi.GetModelos(oVehiculo.IdVehiculo);
@@ -156,7 +158,7 @@ namespace Catalogo.Views
 
                 // The year is parsed from the selected item's description.
                 var ret = await restapi.GetFamilias(oVehiculo.IdVehiculo, Convert.ToInt32(modelo), lang);
-                familias = (List<Familia>)ret;
+                familias = (List<Familia>)ret ?? new List<Familia>();
 
                 // First entry with IdFamilia 0 represents all families.
                 familias.Insert(0, new Familia() { IdFamilia = 0, Descripcion = GenTodas });
@@ -172,7 +174,7 @@ namespace Catalogo.Views
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
                 var familia = ((Familia)e.Value).Descripcion;
-                var IdFamilia = familias.Find(x => x.Descripcion.Contains(familia));
+                var IdFamilia = familias.Find(x => x.Descripcion == familia);
 
                 // The brand sent to ResultsPage comes from the chosen vehicle record itself.
                 Navigation.PushAsync(new ResultsPage(oVehiculo.Marca, oVehiculo.IdVehiculo, oVehiculo.Descripcion, Convert.ToInt32(oModelo.Descripcion), IdFamilia.IdFamilia));
@@ -219,6 +221,8 @@ namespace Catalogo.Views
 
                 _cboModelo.DataSource = null;
                 _cboFamilia.DataSource = null;
+                // Clearing the selection lets the same vehicle be chosen again.
+                _listView.SelectedItem = null;
             }
             catch (Exception)
             {
