@@ -30,7 +30,7 @@ namespace Catalogo.Models
             set
             {
                 this.type = value;
-                this.OnPropertyChanged("type");
+                this.OnPropertyChanged("Type");
             }
         }
 
@@ -40,7 +40,7 @@ namespace Catalogo.Models
             set
             {
                 this.imgSource = value;
-                this.OnPropertyChanged("imgSource");
+                this.OnPropertyChanged("ImgSource");
             }
         }
 
@@ -50,7 +50,7 @@ namespace Catalogo.Models
             set
             {
                 this.imgText = value;
-                this.OnPropertyChanged("imgText");
+                this.OnPropertyChanged("ImgText");
             }
         }
 
@@ -60,7 +60,7 @@ namespace Catalogo.Models
             set
             {
                 this.module = value;
-                this.OnPropertyChanged("module");
+                this.OnPropertyChanged("Module");
             }
         }
 
@@ -71,7 +71,7 @@ namespace Catalogo.Models
             {
                 this.idModulo = value;
                 // IdModulo stays 0 until assigned.
-                this.OnPropertyChanged("idModulo");
+                this.OnPropertyChanged("IdModulo");
             }
         }
 
@@ -81,7 +81,7 @@ namespace Catalogo.Models
             set
             {
                 this.imgNext = value;
-                this.OnPropertyChanged("imgNext");
+                this.OnPropertyChanged("ImgNext");
             }
         }
 

@@ -223,12 +223,8 @@ namespace Catalogo.Models
                     _lblModelos.Text = product.ModIni + "-" + product.ModFin;
                     _lblCondicion.Text = product.Condicion;
 
-                    // The marker is only ever hidden and never shown again, so a reused cell that
-                    // was hidden stays hidden for later new products.
-                    if (product.Nuevo == 0)
-                    {
-                        _nuevoStack.IsVisible = false;
-                    }
+                    // Set on every bind, so a reused cell shows the marker again for a new product.
+                    _nuevoStack.IsVisible = product.Nuevo != 0;
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace Catalogo.Models
             set 
             {
                 type = value;
-                OnPropertyChanged("type");
+                OnPropertyChanged("Type");
             }
             get
             {
@@ -41,7 +41,7 @@ namespace Catalogo.Models
             set
             {
                 imgSource = value;
-                OnPropertyChanged("imgSource");
+                OnPropertyChanged("ImgSource");
             }
             get
             {
@@ -53,7 +53,7 @@ namespace Catalogo.Models
             set
             {
                 imgText = value;
-                OnPropertyChanged("imgText");
+                OnPropertyChanged("ImgText");
             }
             get
             {
@@ -65,7 +65,7 @@ namespace Catalogo.Models
             set
             {
                 module = value;
-                OnPropertyChanged("module");
+                OnPropertyChanged("Module");
             }
             get
             {
@@ -77,7 +77,7 @@ namespace Catalogo.Models
             set
             {
                 idModulo = value;
-                OnPropertyChanged("idModulo");
+                OnPropertyChanged("IdModulo");
             }
             get
             {
@@ -89,7 +89,7 @@ namespace Catalogo.Models
             set
             {
                 imgNext = value;
-                OnPropertyChanged("imgNext");
+                OnPropertyChanged("ImgNext");
             }
             get
             {

@@ -26,6 +26,7 @@ namespace Catalogo.Models
             set
             {
                 idVehiculo = value;
+                OnPropertyChange("IdVehiculo");
             }
         }
         public string Descripcion
@@ -34,6 +35,7 @@ namespace Catalogo.Models
             set
             {
                 descripcion = value;
+                OnPropertyChange("Descripcion");
             }
         }
         

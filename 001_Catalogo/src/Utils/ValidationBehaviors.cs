@@ -53,8 +53,9 @@ namespace Catalogo.Utils
         private void OnEntryTextChanged(object sender, TextChangedEventArgs args)
         {
             // With MaxLength left at 0, every non-empty edit is reverted. Restoring OldTextValue
-            // raises TextChanged again with text that passes, so the handler stops there.
-            if (args.NewTextValue.Length > this.MaxLength)
+            // raises TextChanged again with text that passes (null included), so the handler stops
+            // there.
+            if (args.NewTextValue?.Length > this.MaxLength)
             {
                 ((Entry)sender).Text = args.OldTextValue;
             }
@@ -80,7 +81,7 @@ namespace Catalogo.Utils
         private void OnEntryTextChanged(object sender, TextChangedEventArgs args)
         {
             // Same rule as the Entry version: an edit over the limit is reverted.
-            if (args.NewTextValue.Length > this.MaxLength)
+            if (args.NewTextValue?.Length > this.MaxLength)
             {
                 ((Editor)sender).Text = args.OldTextValue;
             }
