@@ -25,8 +25,8 @@ namespace Catalogo.Data
         public static readonly string RestVehiculosEn = RestURL + "/en/vehiculos/marca";
         public static readonly string RestVehiculoNombre = RestURL + "/vehiculos/nombre";
         public static readonly string RestVehiculoNombreEn = RestURL + "/en/vehiculos/nombre";
-        public static readonly string RestVehiculoNombre2 = RestURL + "/vehiculos/todos";
-        public static readonly string RestVehiculoNombreEn2 = RestURL + "/en/vehiculos/todos";
+        public static readonly string RestVehiculosTodos = RestURL + "/vehiculos/todos";
+        public static readonly string RestVehiculosTodosEn = RestURL + "/en/vehiculos/todos";
         public static readonly string RestGetFamilias = RestURL + "/familias";
         public static readonly string RestGetFamiliasEn = RestURL + "/en/familias";
         public static readonly string RestProductosTodos = RestURL + "/productos/todos";

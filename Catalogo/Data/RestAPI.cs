@@ -169,9 +169,9 @@ namespace Catalogo.Data {
                 string uriRest = "";
 
                 if (lang == "es")
-                    uriRest = Constantes.RestVehiculoNombre2;
+                    uriRest = Constantes.RestVehiculosTodos;
                 else
-                    uriRest = Constantes.RestVehiculoNombreEn2;
+                    uriRest = Constantes.RestVehiculosTodosEn;
 
 
                 var request = new HttpRequestMessage();

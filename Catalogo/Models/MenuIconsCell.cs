@@ -33,7 +33,7 @@ namespace Catalogo.Models
 
             // The columns are icon 40, text filling the rest and arrow 20, which matches the
             // children at columns 0, 1 and 2.
-            Grid grdlocations = new Grid
+            Grid grdMenu = new Grid
             {
                 ColumnSpacing = 0,
                 RowSpacing = 0,
@@ -65,7 +65,7 @@ namespace Catalogo.Models
                 }
             };
 
-            View = grdlocations;
+            View = grdMenu;
         }
     }
 }

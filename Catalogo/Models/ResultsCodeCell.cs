@@ -54,9 +54,9 @@ namespace Catalogo.Models
              base.OnBindingContextChanged();
             if (BindingContext != null)
             {
-                var code = (Producto)BindingContext;
+                var producto = (Producto)BindingContext;
                 // For ModIni 2005 and ModFin 2010 this shows "2005-2010".
-                _lblModelos.Text = code.ModIni + "-" + code.ModFin;
+                _lblModelos.Text = producto.ModIni + "-" + producto.ModFin;
             }
 
         }

@@ -313,7 +313,7 @@ namespace Catalogo.Views
             try
             {
                 MailMessage mail = new MailMessage();
-                SmtpClient SmtpServer = new SmtpClient(Constantes.SmtpHost);
+                SmtpClient smtpClient = new SmtpClient(Constantes.SmtpHost);
 
                 mail.From = new MailAddress("avisos@notificaciones.example");
                 // MailAddressCollection.Add throws on an empty or malformed address. That lands in
@@ -322,14 +322,14 @@ namespace Catalogo.Views
                 mail.Subject = subject;
                 mail.Body = body;
 
-                SmtpServer.Port = 25;
-                SmtpServer.Host = Constantes.SmtpHost;
+                smtpClient.Port = 25;
+                smtpClient.Host = Constantes.SmtpHost;
                 // With EnableSsl, SmtpClient opens a plain connection on port 25 and upgrades it
                 // with STARTTLS.
-                SmtpServer.EnableSsl = true;
-                SmtpServer.UseDefaultCredentials = false;
-                SmtpServer.Credentials = new NetworkCredential("avisos@notificaciones.example", Constantes.SmtpClave);
-                SmtpServer.Send(mail);
+                smtpClient.EnableSsl = true;
+                smtpClient.UseDefaultCredentials = false;
+                smtpClient.Credentials = new NetworkCredential("avisos@notificaciones.example", Constantes.SmtpClave);
+                smtpClient.Send(mail);
                 return true;
             }
             catch (System.Exception ex)

@@ -118,7 +118,7 @@ namespace Catalogo.Views
             gridLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
             gridLayout.VerticalOptions = LayoutOptions.FillAndExpand;
 
-            StackLayout StackLayout = new StackLayout
+            StackLayout stackLayoutPrincipal = new StackLayout
             {
                 Orientation = StackOrientation.Vertical,
                 Padding = 5,
@@ -129,7 +129,7 @@ namespace Catalogo.Views
                 }
             };
 
-            Content = StackLayout;
+            Content = stackLayoutPrincipal;
 
             _listView.ItemSelected += (sender, e) =>
             {

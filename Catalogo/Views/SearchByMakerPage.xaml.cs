@@ -124,10 +124,10 @@ namespace Catalogo.Views
                 
                 // The brand id is taken from the loaded brand list, using the entry whose
                 // description is the selected text.
-                var idMarca = _marcas.Find(x => x.Descripcion == marca);
+                var oMarca = _marcas.Find(x => x.Descripcion == marca);
                 
                 // Awaited, so the vehicle list is complete before it is bound.
-                vehiculos = await obtieneVehiculos(idMarca.IdMarca, lang);
+                vehiculos = await obtieneVehiculos(oMarca.IdMarca, lang);
                 // Year and family selections from the previous brand no longer apply, so they are
                 // wiped before the new vehicles are bound.
                 cboVehiculo.Clear();
@@ -214,11 +214,11 @@ namespace Catalogo.Views
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
                 var familia = ((Familia)e.Value).Descripcion;
-                var IdFamilia = familias.Find(x => x.Descripcion == familia);
+                var oFamilia = familias.Find(x => x.Descripcion == familia);
 
                 // ResultsPage receives the brand description, vehicle id and name, the year as a
                 // number, and the family id.
-                await Navigation.PushAsync(new ResultsPage(marca, oVehiculo.IdVehiculo, oVehiculo.Descripcion, Convert.ToInt32(oModelo.Descripcion), IdFamilia.IdFamilia));
+                await Navigation.PushAsync(new ResultsPage(marca, oVehiculo.IdVehiculo, oVehiculo.Descripcion, Convert.ToInt32(oModelo.Descripcion), oFamilia.IdFamilia));
             }
         }
 
@@ -245,17 +245,17 @@ namespace Catalogo.Views
             List<Modelo> cModelo = new List<Modelo>();
 
             // Each description must be a year in digits, or Convert.ToInt32 throws.
-            int[] moduleList = new int[lstModelo.Count];
+            int[] anios = new int[lstModelo.Count];
             int count = 0;
-            foreach (Modelo dr in lstModelo)
+            foreach (Modelo modelo in lstModelo)
             {
-                moduleList[count] = Convert.ToInt32(dr.Descripcion);
+                anios[count] = Convert.ToInt32(modelo.Descripcion);
                 count++;
             }
 
             // With no year the range is empty. The years may come in any order.
             if (count == 0) return cModelo;
-            for (int i = moduleList.Min(); i <= moduleList.Max(); i++)
+            for (int i = anios.Min(); i <= anios.Max(); i++)
             {
                 cModelo.Add(new Modelo { IdModelo = 0, Descripcion = i.ToString() });
             }

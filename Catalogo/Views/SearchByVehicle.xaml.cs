@@ -116,12 +116,12 @@ namespace Catalogo.Views
             // arrived.
             consultaVehiculosTodos();
 
-            _listView.ItemSelected += _listView_SelectedIndex;
-            _cboFamilia.SelectionChanged += _cboFamilia_SelectedIndexChanged;
-            _cboModelo.SelectionChanged += _cboModelo_SelectedIndexChanged;
+            _listView.ItemSelected += _listView_ItemSelected;
+            _cboFamilia.SelectionChanged += _cboFamilia_SelectionChanged;
+            _cboModelo.SelectionChanged += _cboModelo_SelectionChanged;
         }
 
-        private async void _listView_SelectedIndex(object sender, SelectedItemChangedEventArgs e)
+        private async void _listView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             // ItemSelected also fires with null when the selection is cleared.
             if (e.SelectedItem == null) return;
@@ -141,7 +141,7 @@ namespace Catalogo.Views
             _cboModelo.DisplayMemberPath = "Descripcion";
         }
 
-        private async void _cboModelo_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
+        private async void _cboModelo_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
             if (!string.IsNullOrEmpty(e.Value.ToString()))
@@ -169,15 +169,15 @@ namespace Catalogo.Views
             }
         }
 
-        private void _cboFamilia_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
+        private void _cboFamilia_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
                 var familia = ((Familia)e.Value).Descripcion;
-                var IdFamilia = familias.Find(x => x.Descripcion == familia);
+                var oFamilia = familias.Find(x => x.Descripcion == familia);
 
                 // The brand sent to ResultsPage comes from the chosen vehicle record itself.
-                Navigation.PushAsync(new ResultsPage(oVehiculo.Marca, oVehiculo.IdVehiculo, oVehiculo.Descripcion, Convert.ToInt32(oModelo.Descripcion), IdFamilia.IdFamilia));
+                Navigation.PushAsync(new ResultsPage(oVehiculo.Marca, oVehiculo.IdVehiculo, oVehiculo.Descripcion, Convert.ToInt32(oModelo.Descripcion), oFamilia.IdFamilia));
             }
         }
 
