@@ -107,7 +107,7 @@ namespace Catalogo.Models
                 HeightRequest = 15
             },3, 1);
             gridProduct.Children.Add(_lblCondicion, 1, 2);
-            StackLayout stkNuevo = new StackLayout()
+            _nuevoStack = new StackLayout()
             {
                 Spacing = 3,
                 Orientation = StackOrientation.Horizontal,
@@ -118,7 +118,6 @@ namespace Catalogo.Models
                     imgDiamante, lblNuevo
                 }
             };
-            _nuevoStack = stkNuevo;
             gridProduct.Children.Add(_nuevoStack, 2, 2);
             gridProduct.Children.Add(new Label { Text = "" },3,2);
 

@@ -50,18 +50,17 @@ namespace Catalogo.Views
             this.BackgroundColor = Color.White;
 
             //Mostramos la dirección
-            var layout = new WebView();
+            var webView = new WebView();
             var htmlSource = new HtmlWebViewSource();
-            string b = direccion;
             htmlSource.Html = "<html><body>" +
                             "<table width='100%' border='0'>" +
-                            "<tr><td><p align='center'><font face='Arial' size='3'>" + b + "</p></font></td></tr></table>" +
+                            "<tr><td><p align='center'><font face='Arial' size='3'>" + direccion + "</p></font></td></tr></table>" +
                             "</body></html>";
 
-            layout.Source = htmlSource;
+            webView.Source = htmlSource;
 
             // This WebView replaces whatever content the XAML set up.
-            Content = layout;
+            Content = webView;
             #endregion
         }
     }

@@ -346,9 +346,7 @@ namespace Catalogo.Views
         private async Task<List<Models.Configuracion>> consultaConfiguracion(int idAplicacion)
         {
             RestAPI restAPI = new RestAPI();
-            var reporte = await restAPI.ObtieneConfiguracion(idAplicacion);
-
-            return reporte;
+            return await restAPI.ObtieneConfiguracion(idAplicacion);
         }
         #endregion
     }

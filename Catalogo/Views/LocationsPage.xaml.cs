@@ -44,9 +44,9 @@ namespace Catalogo.Views
 
             // Each item is copied into a new Ubicaciones, so the collection does not share objects
             // with reporte.
-            foreach (var item in this.reporte.ToList())
+            foreach (var item in this.reporte)
             {
-                Ubicaciones item1 = new Ubicaciones
+                ocUbicaciones.Add(new Ubicaciones
                 {
                     IdUbicacion = item.IdUbicacion,
                     OrdenGrupo = item.OrdenGrupo,
@@ -54,8 +54,7 @@ namespace Catalogo.Views
                     Grupo = item.Grupo,
                     Sucursal = item.Sucursal,
                     Direccion = item.Direccion
-                };
-                ocUbicaciones.Add(item1);
+                });
             }
 
             //Ordenamos la colección

@@ -230,8 +230,7 @@ namespace Catalogo.Views
         private async Task<List<Configuracion>> consultaConfiguracion(int idAplicacion)
         {
             RestAPI api = new RestAPI();
-            List<Configuracion> config = await api.ObtieneConfiguracion(idAplicacion);
-            return config;
+            return await api.ObtieneConfiguracion(idAplicacion);
         }
     }
 }

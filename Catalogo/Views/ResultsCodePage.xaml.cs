@@ -35,20 +35,19 @@ namespace Catalogo.Views
             BackgroundColor = Color.White;
 
             // Task.Run lets the query resume off this thread, so blocking on it here cannot deadlock.
-            Task<List<Producto>> taskProducto = Task.Run(() => consultaProductoCodigo(pCodigo.ToUpper(), lang));
             // The first product supplies the code, position and condition used by the image, the
             // header and the zoom page.
-            _producto = taskProducto.Result?.FirstOrDefault() ?? new Producto { Codigo = pCodigo };
+            _producto = Task.Run(() => consultaProductoCodigo(pCodigo.ToUpper(), lang)).Result?.FirstOrDefault() ?? new Producto { Codigo = pCodigo };
 
             // Imagen de la STOCK CODE
             CachedImage imageStockCode = new CachedImage();
             // Width and height are both 180. AspectFit keeps the image ratio inside that square.
-            var height = 180;
+            var imgSize = 180;
             // This placeholder appears when the image for the code cannot be loaded.
             imageStockCode.ErrorPlaceholder = "img_nd.png";
             imageStockCode.Source = api.ObtieneImgURI(_producto.Codigo);
-            imageStockCode.WidthRequest = height;
-            imageStockCode.HeightRequest = height;
+            imageStockCode.WidthRequest = imgSize;
+            imageStockCode.HeightRequest = imgSize;
             imageStockCode.Aspect = Aspect.AspectFit;
             imageStockCode.HorizontalOptions = LayoutOptions.Fill;
             imageStockCode.VerticalOptions = LayoutOptions.Fill;
@@ -186,8 +185,7 @@ namespace Catalogo.Views
         {
             RestAPI api = new RestAPI();
             // Uppercasing again has no effect on a code that is already uppercase.
-            List<Producto> lstProductos = (List<Producto>)await api.ConsultaProductoCodigo(codigo.ToUpper(), lang);
-            return lstProductos;
+            return (List<Producto>)await api.ConsultaProductoCodigo(codigo.ToUpper(), lang);
         }
     }
 }

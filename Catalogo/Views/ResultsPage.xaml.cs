@@ -79,8 +79,6 @@ namespace Catalogo.Views
             _listView.GroupHeaderTemplate = new DataTemplate(typeof(GroupHeaderCell));
             _listView.ItemTemplate = new DataTemplate(typeof(ProductCell));
 
-            RestAPI restAPI = new RestAPI();
-
             if (pCodigo == null)
             {
                 // Waited for off this thread, so the products are in before the page appears.

@@ -171,20 +171,17 @@ namespace Catalogo.Views
             {
                 // The query is upper-cased, and the switch state decides whether equivalent codes
                 // are included.
-                var parteProducto = consultacodigoEquivalencia(texto.ToUpper(), lang, Equivalencias);
-                List<CodigoEquivalencia> temp = await parteProducto ?? new List<CodigoEquivalencia>();
+                List<CodigoEquivalencia> temp = await consultacodigoEquivalencia(texto.ToUpper(), lang, Equivalencias) ?? new List<CodigoEquivalencia>();
 
                 // An empty result becomes a single placeholder row, so the list shows a message
                 // instead of nothing.
                 if (temp.Count == 0)
                 {
-                    CodigoEquivalencia pTemp = new CodigoEquivalencia {
+                    temp.Add(new CodigoEquivalencia {
                         Codigo = AppResources.GenSinInfo,
                         Equivalencias = "",
                         Familia = ""
-                    };
-
-                    temp.Add(pTemp);
+                    });
                 }
                 _listView.ItemsSource = temp;
             }

@@ -186,8 +186,6 @@ namespace Catalogo.Views
         {
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
-                oModelo = null;
-
                 var modelo = ((Modelo)e.Value).Descripcion;
                 oModelo = modelos.Find(x => x.Descripcion.Contains(modelo));
 

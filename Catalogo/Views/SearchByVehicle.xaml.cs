@@ -49,8 +49,6 @@ namespace Catalogo.Views
             var lbl_modelo = new Label { Text = BusquedaxVehiculoLblModelo, Style = (Style)Application.Current.Resources["labelBoldStyle"] };
             var lbl_familia = new Label { Text = BusquedaxVehiculoLblFamilia, Style = (Style)Application.Current.Resources["labelBoldStyle"] };
 
-            var restapi = new RestAPI();
-
             Title = BusquedaxVehiculoTitle;
             BackgroundColor = Color.White;
 
@@ -147,8 +145,6 @@ namespace Catalogo.Views
             if (!string.IsNullOrEmpty(e.Value.ToString()))
             {
 
-                oModelo = null;
-
                 string modelo = ((Modelo)e.Value).Descripcion;
 
 
@@ -196,11 +192,9 @@ namespace Catalogo.Views
                 }
                 else if (e.NewTextValue.Length >= 2)
                 {
-                    var results = new List<VehiculoMarca>();
-
                     // The input is upper-cased and matched as a prefix, so descriptions must be
                     // stored in upper case. For example, "ci" matches "CIVIC" but not "Civic".
-                    results = _vehiculos.Where(x => x.Descripcion.StartsWith(e.NewTextValue.ToString().ToUpper(), StringComparison.CurrentCulture)).ToList();
+                    var results = _vehiculos.Where(x => x.Descripcion.StartsWith(e.NewTextValue.ToUpper(), StringComparison.CurrentCulture)).ToList();
 
                     // When nothing matches, one placeholder row with IdVehiculo 0 and an empty
                     // brand is shown instead of an empty list.

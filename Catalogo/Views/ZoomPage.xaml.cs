@@ -13,14 +13,13 @@ namespace Catalogo.Views
 
         public ZoomPage(Producto pProductItem)
         {            
-            var productitem = pProductItem;
             // A null product throws here.
-            Title = "Zoom : " + productitem.Codigo;
+            Title = "Zoom : " + pProductItem.Codigo;
             BackgroundColor = Color.White;
 
             var uriImg = new Image();
             RestAPI servicios = new RestAPI();
-            uriImg.Source = servicios.ObtieneImgURI(productitem.Codigo);
+            uriImg.Source = servicios.ObtieneImgURI(pProductItem.Codigo);
 
             var grid = new Grid
             {
