@@ -8,16 +8,6 @@ namespace Catalogo.Droid {
         static Resource() {
             Android.Runtime.ResourceIdManager.UpdateIdValues();
         }
-        
-        public partial class Style {
-            
-            static Style() {
-                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
-            }
-            
-            private Style() {
-            }
-        }
     }
 }
 
